@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class RightAngleTrigger : MonoBehaviour {
+	// Use this for initialization
+	void Awake () {
+	}
+	
+	void OnTriggerEnter(Collider other)
+	{
+		// Entering the curve raises the shake multiplier to 1.4.
+		BolideController.Instance.angleRotation = AngleRotation.RIGHT_FW;
+        GameUIController.Instance.PlayRightSnowWind();
+        GamePlayController.Instance.amplitude = 1.4f;
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		BolideController.Instance.angleRotation = AngleRotation.RIGHT_BW;
+        // On leaving, the opposite wind plays; after one second both stop and the shake drops to
+        // 0.3.
+        GameUIController.Instance.PlayLeftSnowWind();
+        Invoke("StopParticles", 1.0f);
+	}
+
+    private void StopParticles()
+    {
+        GamePlayController.Instance.amplitude = 0.3f;
+        GameUIController.Instance.StopRightSnowWind();
+		GameUIController.Instance.StopLeftSnowWind();
+    }    
+}
