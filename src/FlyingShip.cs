@@ -98,10 +98,12 @@ public class FlyingShip : MonoBehaviour
         {
             if (nextPoint < getPoint.Length)
             {
-                // Within 1 unit of the target, the sled aims at the next point.
+                // Within 1 unit of the target, the sled aims at the next point; past the last one it
+                // goes no further, and the next frames log "end!".
                 if (Vector3.Distance(this.transform.position, getPoint[nextPoint]) < 1)
                 {
-                    nextPoint++;
+                    if (++nextPoint == getPoint.Length)
+                        return;
                 }
 
                 // A factor of 10 at 60 fps turns the sled about 17% of the remaining angle per

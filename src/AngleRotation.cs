@@ -1,0 +1,7 @@
+public enum AngleRotation {
+	NONE,
+	RIGHT_FW,
+	RIGHT_BW,
+	LEFT_FW,
+	LEFT_BW
+}
