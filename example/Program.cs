@@ -79,7 +79,10 @@ public static class Program {
 		var finish = Find<FinishParticlesTrigger> ();
 		Vector3 p = ship.transform.position, z = Find<Zeppelin> ().transform.position;
 		string snow = (ship.leftParticlesPosition.isPlaying ? " left" : "") + (ship.rightParticlesPosition.isPlaying ? " right" : "");
-		return "Track | speed " + F (game.Speed) + " | sled (" + F (p.x) + ", " + F (p.y) + ", " + F (p.z) + ") | angle " + F (Find<BolideController> ().angle)
+		BolideController bolide = Find<BolideController> ();
+		return "Track | speed " + F (game.Speed) + " | sled (" + F (p.x) + ", " + F (p.y) + ", " + F (p.z) + ") | angle " + F (bolide.angle)
+			+ " | shake " + Vector3.Distance (p, bolide.transform.position).ToString ("0.000", CultureInfo.InvariantCulture)
+			+ " | sled sound " + On (ship.GetComponent<AudioSource> ().isPlaying)
 			+ " | time x" + F (Time.timeScale) + " | view " + (ship.CBCamera.activeSelf ? "CardboardMain" : ship.defaultCamera.GetComponent<Camera> ().enabled ? "default" : "none")
 			+ " | game menu " + (ui.GameMenu.GetComponent<Animator> ().GetBool ("Visible") ? "shown" : "hidden")
 			+ " | snow" + (snow == "" ? " off" : snow) + " | finish particles " + (finish.finishParticles.Any (f => f.isPlaying) ? "playing" : "off")
