@@ -162,7 +162,6 @@ namespace UnityEngine {
 
 		public Vector3 right { get { return rotation * new Vector3 (1, 0, 0); } }
 		public Vector3 up { get { return rotation * new Vector3 (0, 1, 0); } }
-		public Vector3 forward { get { return rotation * new Vector3 (0, 0, 1); } }
 
 		public void Translate (Vector3 translation, Space relativeTo = Space.Self) {
 			position += relativeTo == Space.Self ? rotation * translation : translation;
