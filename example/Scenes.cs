@@ -71,8 +71,9 @@ public static class Scenes {
 	static void GameUI () {
 		var ui = new GameObject ("GameUI");
 		Engine.AddAsset ("Prefabs/GameUI", ui);
-		ui.AddComponent<GameUIController> ().GameMenu = Child (ui, "GameMenu", false);
-		ui.GetComponent<GameUIController> ().GameMenu.AddComponent<Animator> ();
+		GameObject menu = Child (ui, "GameMenu", false);
+		menu.AddComponent<Animator> ();
+		ui.AddComponent<GameUIController> ().GameMenu = menu;
 	}
 
 	static Vector3 On (float x) { return new Vector3 (x, -x / 100, 0); }
