@@ -32,7 +32,7 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 		child = obj.FindInChildren ("CardboardMain");
 	}
 
-	private void FixedUpdate(){
+	private void Update(){
 		// In Cardboard mode a tap hides the CardboardMain view before pausing.
 		if(SA_Singleton<SettingsController>.Instance.IsActiveCBCamera)
 			if (Input.GetMouseButtonDown (0)) {

@@ -24,6 +24,9 @@ public class LeftAngleTrigger : MonoBehaviour {
      
     private void StopParticles()
     {
+        // A curve entered within the second keeps its winds and shake.
+        if (BolideController.Instance.angleRotation == AngleRotation.LEFT_FW || BolideController.Instance.angleRotation == AngleRotation.RIGHT_FW)
+            return;
         GamePlayController.Instance.amplitude = 0.3f;
         GameUIController.Instance.StopRightSnowWind();
 		GameUIController.Instance.StopLeftSnowWind();

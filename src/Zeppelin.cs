@@ -27,7 +27,7 @@ public class Zeppelin : MonoBehaviour {
 		float time = Mathf.Abs(movedTime - DirectionChangedTime);
 		float dt = time / DirectionChangedTime;
 
-		this.transform.Translate(transform.right * Speed + transform.up * (Amplitude - Amplitude * dt));
+		this.transform.Translate(transform.right * Speed + transform.up * (Amplitude - Amplitude * dt), Space.World);
 
 		movedTime += Time.fixedDeltaTime;
 		
