@@ -4,11 +4,11 @@ public class AnimationEvent : MonoBehaviour {
 
 	public void OnEventDetect(){
 		// Called from a clip event; DoNext must be assigned before the clip reaches it.
-		SA_Singleton<AnimationManager>.Instance.DoNext ();
+		AnimationManager.Instance.DoNext ();
 	}
 
 	public void OnAnimationEnd(){
-		SA_Singleton<AnimationManager>.Instance.AnimationEnded ();
+		AnimationManager.Instance.AnimationEnded ();
 	}
 
 	public void StartOtherAnimation(string name){

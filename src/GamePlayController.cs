@@ -34,10 +34,10 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 
 	private void Update(){
 		// In Cardboard mode a tap hides the CardboardMain view before pausing.
-		if(SA_Singleton<SettingsController>.Instance.IsActiveCBCamera)
+		if(SettingsController.Instance.IsActiveCBCamera)
 			if (Input.GetMouseButtonDown (0)) {
 				child.SetActive(false);
-				SA_Singleton<GameUIController>.Instance.Pause ();
+				GameUIController.Instance.Pause ();
 
 			}
 	}
@@ -70,7 +70,7 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 	}
 
 	public void FinishRace(){
-		SA_Singleton<GameUIController>.Instance.enableFinishParticles = true;
+		GameUIController.Instance.enableFinishParticles = true;
 		DecreaseSpeed (maxSpeedReduction);
 	}
 
@@ -119,7 +119,7 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 			// Only this branch stops movement and snow; if 50 steps are not enough, both stay on.
 			if (Speed < 1) {
 				IsCanMove = false;
-				SA_Singleton<GamePlayController>.Instance._stopShaking = true;
+				GamePlayController.Instance._stopShaking = true;
 				StoppingDisableSnowParticles ();
 				break;
 			} else if (Speed < max_speed) {
@@ -142,13 +142,13 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 	// -------snow
 
 	void StoppingEnableSnowParticles(){
-		SA_Singleton<GameUIController>.Instance.PlayRightSnowWind ();
-		SA_Singleton<GameUIController>.Instance.PlayLeftSnowWind ();
+		GameUIController.Instance.PlayRightSnowWind ();
+		GameUIController.Instance.PlayLeftSnowWind ();
 	}
 
 	void StoppingDisableSnowParticles(){
-		SA_Singleton<GameUIController>.Instance.StopRightSnowWind ();
-		SA_Singleton<GameUIController>.Instance.StopLeftSnowWind ();
+		GameUIController.Instance.StopRightSnowWind ();
+		GameUIController.Instance.StopLeftSnowWind ();
 	}
 
 }

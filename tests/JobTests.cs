@@ -278,7 +278,7 @@ public class JobTests {
 		animation.AddClip (new AnimationClip { length = 2 }, "door");
 		animation.AddClip (new AnimationClip { length = 1 }, "door_hide");
 		AnimationEvent clipEvents = door.AddComponent<AnimationEvent> ();
-		AnimationManager manager = SA_Singleton<AnimationManager>.Instance;
+		AnimationManager manager = AnimationManager.Instance;
 
 		manager.PlayAnimationForward (door);
 		Assert.True (animation.IsPlaying ("door") && manager.AnimationIsRunning);
