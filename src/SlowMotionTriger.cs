@@ -19,7 +19,7 @@ public class SlowMotionTriger : MonoBehaviour {
     {
         StopSlowMotion();
         // Normal time returns before the speed boost applies.
-        GamePlayController.Instance.IncreaseSpeed(50);
+        GamePlayController.Instance.IncreaseSpeed(GamePlayController.middleAcceleration);
     }
 
     /// <summary>
