@@ -29,7 +29,7 @@ public class FlyingShip : MonoBehaviour
     {
         //Set CBCamera into Singleton Instance
         //Singletone Instance - GamePlayController
-        GamePlayController.Instance.child = CBCamera;
+        GamePlayController.Instance.cbCamera = CBCamera;
 
         //Set particles into GameUIController singleton instance
         GameUIController.Instance.SetParticles(rightParticlesPosition, leftParticlesPosition);

@@ -21,22 +21,22 @@ public class GamePlayController : SA_Singleton<GamePlayController> {
 	public bool _isFalling;
 	public bool _stopShaking;
 	public float amplitude = 1f;
-	public GameObject obj;
-	public GameObject child;
+	public GameObject bolide;
+	public GameObject cbCamera;
 
 	private void Awake(){
 		gameObject.AddComponent<GameUILoader> ();
 		StartRace ();
 		// The scene must contain an active object named "Bolide".
-		obj = GameObject.Find("Bolide");
-		child = obj.FindInChildren ("CardboardMain");
+		bolide = GameObject.Find("Bolide");
+		cbCamera = bolide.FindInChildren ("CardboardMain");
 	}
 
 	private void Update(){
 		// In Cardboard mode a tap hides the CardboardMain view before pausing.
 		if(SettingsController.Instance.IsActiveCBCamera)
 			if (Input.GetMouseButtonDown (0)) {
-				child.SetActive(false);
+				cbCamera.SetActive(false);
 				GameUIController.Instance.Pause ();
 
 			}

@@ -30,7 +30,7 @@ public class GameUIController : SA_Singleton<GameUIController> {
         if (SettingsController.Instance.IsActiveCBCamera)
         {
             // The headset camera comes back only when headset mode is chosen.
-            GamePlayController.Instance.child.SetActive(true);
+            GamePlayController.Instance.cbCamera.SetActive(true);
         }
 
         GameMenu.GetComponent<Animator>().SetBool("Visible", false);
