@@ -17,7 +17,7 @@ public class MainMenuController : MonoBehaviour
     public Sprite []timerSprites;
 
     private ShareController shareController = null;
-    private GameObject temp_object = null;
+    private GameObject open_panel = null;
 
     void Awake()
     {
@@ -36,33 +36,33 @@ public class MainMenuController : MonoBehaviour
 
 	public void ShowSettings()
 	{
-		// temp_object remembers the open panel so HideUI closes the same one.
-		temp_object = settings_panel;
+		// Remembered so that HideUI closes the same panel.
+		open_panel = settings_panel;
         ShowUI();
 	}
 
 	public void ShowTutorialInfo()
 	{
-		temp_object = info_panel;
+		open_panel = info_panel;
         ShowUI();
 	}
 
     public void ShowControlsPanel()
     {
-        temp_object = controls_panel;
+        open_panel = controls_panel;
         ShowUI();
     }
 
     public void ShowUI()
     {
-        temp_object.SetActive(true);
+        open_panel.SetActive(true);
         // The fake button is shown and hidden together with every panel.
         fake_button.SetActive(true);
     }
 
     public void HideUI()
     {
-        temp_object.SetActive(false);
+        open_panel.SetActive(false);
         fake_button.SetActive(false);
     }
 
