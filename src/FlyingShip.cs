@@ -21,7 +21,7 @@ public class FlyingShip : MonoBehaviour
     int nextPoint = 2;
     AudioSource sled;
     Transform[] Spline_points;
-    Vector3[] getPoint;
+    Vector3[] pointPositions;
     #endregion
 
     #region Initialization and deinitialization
@@ -54,14 +54,14 @@ public class FlyingShip : MonoBehaviour
       
         if (Spline_points.Length > 0)
         {
-            getPoint = new Vector3[Spline_points.Length];
+            pointPositions = new Vector3[Spline_points.Length];
         }
 
         for (int i = 0; i < Spline_points.Length; i++)
         {
             if (Spline_points[i])
             {
-                getPoint[i] = Spline_points[i].transform.position;
+                pointPositions[i] = Spline_points[i].transform.position;
             }
             else
             {
@@ -71,8 +71,8 @@ public class FlyingShip : MonoBehaviour
 
         // GetComponentsInChildren includes the parent first, so slot 0 is overwritten with the
         // first child to start the sled on the track.
-        getPoint[0] = Spline_points[1].transform.position;
-        this.transform.position = getPoint[0];
+        pointPositions[0] = Spline_points[1].transform.position;
+        this.transform.position = pointPositions[0];
 
         //Playing sounds
         sled = this.gameObject.GetComponent<AudioSource>();
@@ -96,27 +96,27 @@ public class FlyingShip : MonoBehaviour
         //Bolide move
         if (GamePlayController.Instance.IsCanMove)
         {
-            if (nextPoint < getPoint.Length)
+            if (nextPoint < pointPositions.Length)
             {
                 // Within 1 unit of the target, the sled aims at the next point; past the last one it
                 // goes no further, and the next frames log "end!".
-                if (Vector3.Distance(this.transform.position, getPoint[nextPoint]) < 1)
+                if (Vector3.Distance(this.transform.position, pointPositions[nextPoint]) < 1)
                 {
-                    if (++nextPoint == getPoint.Length)
+                    if (++nextPoint == pointPositions.Length)
                         return;
                 }
 
                 // A factor of 10 at 60 fps turns the sled about 17% of the remaining angle per
                 // frame.
                 const int control = 10;
-                Quaternion pointRotation = Quaternion.LookRotation(getPoint[nextPoint] - this.transform.position);
+                Quaternion pointRotation = Quaternion.LookRotation(pointPositions[nextPoint] - this.transform.position);
                 this.transform.rotation = Quaternion.Slerp(this.transform.rotation, pointRotation, control * Time.deltaTime);
 
                 // Speed is in units per second; at 30 and 60 fps the sled moves 0.5 units per
                 // frame.
                 float step = speed * Time.deltaTime;
 
-                this.transform.position = Vector3.MoveTowards(this.transform.position, getPoint[nextPoint], step);
+                this.transform.position = Vector3.MoveTowards(this.transform.position, pointPositions[nextPoint], step);
             }
             else
             {
