@@ -40,7 +40,7 @@ public class ShakeBolide : MonoBehaviour
 
                 // Offset is at most 0.007 × ShakeAmplitude × amplitude, e.g. 0.007 × 0.5 × 1.4 ≈
                 // 0.0049 units per frame.
-                Vector2 myVector = new Vector2(0, ShakeY * ShakeAmplitude * GamePlayController.Instance.amplitude);
+                Vector2 offset = new Vector2(0, ShakeY * ShakeAmplitude * GamePlayController.Instance.amplitude);
 
                 if (ShakeY > 0)
                 {
@@ -53,14 +53,14 @@ public class ShakeBolide : MonoBehaviour
 
                 //Moving direction according to bolide angle
 
-                this.transform.Translate(myVector, Space.Self);
+                this.transform.Translate(offset, Space.Self);
             }
             else
             {
                 float y = UnityEngine.Random.Range(-0.007f, 0.007f);
                 // Falling shake ignores speed: up to 0.21 units sideways and 0.105 up or down per
                 // frame, in the sled's local space.
-                Vector2 myVector = new Vector2(y * 30, y * 15);
+                Vector2 offset = new Vector2(y * 30, y * 15);
 
                 if (y > 0)
                 {
@@ -72,7 +72,7 @@ public class ShakeBolide : MonoBehaviour
                 }
                 //Moving direction according to bolide angle
 
-                this.transform.Translate(myVector, Space.Self);
+                this.transform.Translate(offset, Space.Self);
             }
 
         }
