@@ -8,7 +8,7 @@ public class Zeppelin : MonoBehaviour {
 
 	float movedTime;
 	Vector3 initialPos;
-	float initialA;
+	float initialAmplitude;
 	// Use this for initialization
 	void Start () 
 	{
@@ -16,7 +16,7 @@ public class Zeppelin : MonoBehaviour {
 		Speed = Speed * 0.01f;
 		Amplitude = Amplitude * 0.01f;
 		this.initialPos = this.transform.position;
-		this.initialA = Amplitude;
+		this.initialAmplitude = Amplitude;
 		this.movedTime = DirectionChangedTime;
 	}
 	
@@ -51,7 +51,7 @@ public class Zeppelin : MonoBehaviour {
 	{
 		this.transform.position = this.initialPos;
 
-		this.Amplitude = initialA;
+		this.Amplitude = initialAmplitude;
 		this.movedTime = DirectionChangedTime;
 	}
 }
